@@ -1,0 +1,49 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Puzzle item removed once it touches the object whose name equals DestroyerTag; the name, not the
+/// tag, is compared.
+/// </summary>
+public class PuzzlePieceDestroyer : MonoBehaviour
+{
+    private AudioSource source;
+    [Tooltip("This is the tag string, this object will be destoryed after touching the object with this string")]
+    public string DestroyerTag;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        source = GetComponent<AudioSource>();
+        // The item needs an AudioSource; the Space-key sound would fail without one.
+        if (source == null)
+        {
+            source = null;
+        }
+    }
+
+    IEnumerator waitToDestroy()
+    {
+        source.Play();
+        // Waits the clip length so the sound finishes before destruction.
+        yield return new WaitForSeconds(source.clip.length);
+        Destroy(this.gameObject);
+    }
+
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.gameObject.name == DestroyerTag)
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    private void OnTriggerStay2D(Collider2D other)
+    {
+        if (other.gameObject.name == "Nigel" && Input.GetKeyDown(KeyCode.Space))
+        {
+            source.Play();
+        }
+    }
+}
