@@ -138,16 +138,19 @@ public class EmptyMovement : MonoBehaviour {
         // scene names must stay as they are.
         if(other.gameObject.name == "endGame1")
         {
+            PauseMenuManager.EndGame1 = true;
             SceneManager.LoadScene("Ending1");
         }
 
         if (other.gameObject.name == "endGame2")
         {
+            PauseMenuManager.EndGame2 = true;
             SceneManager.LoadScene("Ending2");
         }
 
         if (other.gameObject.name == "endGame3")
         {
+            PauseMenuManager.EndGame3 = true;
             SceneManager.LoadScene("Ending3");
         }
     }

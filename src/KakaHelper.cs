@@ -80,9 +80,8 @@ public class KaKaHelper : MonoBehaviour
         {
                 source.Play();
                 hintDecision();
-                // StopCoroutine with a new enumerator does not stop a hide already running, so a
-                // pending hide can still close the bubble after re-entry.
-                StopCoroutine(hint());
+                // The hint is the only coroutine here, so this stops a hide already waiting.
+                StopAllCoroutines();
         }
     }
 

@@ -40,6 +40,7 @@ public class LoveAreaManager : MonoBehaviour {
     IEnumerator makeHeart()
     {
         AudioManager.isMatching = true;
+        PostProcessingController.startLoveSequence = true;
 
         heart.SetActive(true);
         heartParticles.SetActive(true);

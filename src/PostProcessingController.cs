@@ -48,19 +48,19 @@ public class PostProcessingController : MonoBehaviour
 
         //setting up color grading for time
         
-        if (isMorning)
+        if (GameControl.isMorning)
         {
             // If several flags are true, the later checks overwrite the earlier ones, so night
             // wins.
             grading.curves.hueVShue.curve = dayCurve.curve;
         }
 
-        if(isAfterNoon)
+        if(GameControl.isAfternoon)
         {
             grading.curves.hueVShue.curve = afterNoonCurve.curve;
         }
 
-        if(isNight)
+        if(GameControl.isNight)
         {
             grading.curves.hueVShue.curve = nightCurve.curve;
         }
@@ -89,17 +89,17 @@ public class PostProcessingController : MonoBehaviour
         var grading = postProfile.colorGrading.settings;
 
 
-        if (isMorning)
+        if (GameControl.isMorning)
         {
             grading.curves.hueVShue.curve = dayCurve.curve;
         }
 
-        if (isAfterNoon)
+        if (GameControl.isAfternoon)
         {
             grading.curves.hueVShue.curve = afterNoonCurve.curve;
         }
 
-        if (isNight)
+        if (GameControl.isNight)
         {
             grading.curves.hueVShue.curve = nightCurve.curve;
         }

@@ -34,10 +34,16 @@ public class UISceneManager : MonoBehaviour
     IEnumerator FadeInToNextScene()
     {
         ImageGO.SetActive(true);
-        // Colour is set once to a tiny fraction of white, not animated, and no scene load follows
-        // the wait.
-        FadeInImage.color = Color.Lerp(Color.clear, Color.white, 1f * Time.deltaTime);
-        yield return new WaitForSeconds(1f);
+        // The overlay fades from clear to white over one second, then the next scene in build
+        // order loads.
+        float fadeTime = 0f;
+        while (fadeTime < 1f)
+        {
+            fadeTime += Time.deltaTime;
+            FadeInImage.color = Color.Lerp(Color.clear, Color.white, fadeTime);
+            yield return null;
+        }
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
     }
 
     private void OnTriggerEnter2D(Collider2D other)

@@ -106,8 +106,6 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
 
-        public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.body == routine);
-
         public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
     }
 
