@@ -24,7 +24,7 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         public readonly Transform transform;
-        internal readonly List<Component> components = new List<Component>();
+        public readonly List<Component> components = new List<Component>();
         public bool activeSelf { get; private set; } = true;
 
         public GameObject(string name)
