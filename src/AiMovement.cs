@@ -29,12 +29,9 @@ public class AiMovement : MonoBehaviour
     private void Start()
     {
         rb = GetComponent<Rigidbody2D>();
-        anim = GetComponent<Animator>();
         randomTime = UnityEngine.Random.Range(2f, 3f);
         randomWaitTime = UnityEngine.Random.Range(2f, 4f);
         originalSpeed = speed;
-        myScaleX = transform.localScale.x;
-        myScaleY = transform.localScale.y;
     }
 
     void Update()
