@@ -16,6 +16,7 @@ public class AiFollowMovement : AiMovement
     public bool isFish;
     public bool isHedgehog;
     private bool isAwake;
+    private bool isNigelNear;
 
     private void Start()
     {
@@ -55,6 +56,12 @@ public class AiFollowMovement : AiMovement
         if (randomTime < 0 && isStopped == false)
         {
             StartCoroutine(Waiting());
+        }
+
+        // E lasts one rendered frame, which may have no physics step, so calls are counted here.
+        if (isNigelNear == true && Input.GetKeyDown(KeyCode.E))
+        {
+            cawAmount += 1;
         }
 
         // More than three calls (E pressed while Nigel overlaps) make the kiwi follow and take
@@ -201,11 +208,7 @@ public class AiFollowMovement : AiMovement
             randomTime = 1;
             isStopped = false;
             GetComponent<SpriteRenderer>().color = Color.yellow;
-
-            if (Input.GetKeyDown(KeyCode.E))
-            {
-                cawAmount += 1;
-            }
+            isNigelNear = true;
         }
 
         if (other.gameObject.tag == "Obstacle")
@@ -220,6 +223,7 @@ public class AiFollowMovement : AiMovement
         if (other.gameObject.name == "Nigel")
         {
             GetComponent<SpriteRenderer>().color = Color.white;
+            isNigelNear = false;
         }
     }
 }

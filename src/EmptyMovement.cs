@@ -15,6 +15,7 @@ public class EmptyMovement : MonoBehaviour {
     public bool hasObject;
 
     private bool hasCalled;
+    private bool isNearItem;
 
     private AudioSource source;
 
@@ -30,8 +31,33 @@ public class EmptyMovement : MonoBehaviour {
 	
 	// Update is called once per frame
 	void FixedUpdate () {
+        // Set again by OnTriggerStay2D in this physics step while an item is in reach.
+        isNearItem = false;
         Movement();
 	}
+
+    // A key press lasts one rendered frame, which may have no physics step, so keys are read here.
+    void Update () {
+        if (Input.GetKeyDown(KeyCode.Space) == true && hasObject == true)
+        {
+            StartCoroutine(noMoreObject());
+        }
+
+        // hasCalled limits the squawk to once per 0.5 s.
+        if(Input.GetKeyDown(KeyCode.E) && !hasCalled)
+        {
+            source.Play();
+            hasCalled = true;
+            StartCoroutine(waitToSquak());
+        }
+
+        if (Input.GetKeyDown(KeyCode.Space) == true && hasObject == false && isNearItem == true)
+        {
+            // Only sets the flags. Nothing in this class parents the object.
+            hasObject = true;
+            StartCoroutine(WaitToDrop());
+        }
+    }
 
     void Movement()
     {
@@ -56,19 +82,6 @@ public class EmptyMovement : MonoBehaviour {
             isLookingRight = true;
         }
 
-        if (Input.GetKeyDown(KeyCode.Space) == true && hasObject == true)
-        {
-            StartCoroutine(noMoreObject());
-        }
-
-        // hasCalled limits the squawk to once per 0.5 s.
-        if(Input.GetKeyDown(KeyCode.E) && !hasCalled)
-        {
-            source.Play();
-            hasCalled = true;
-            StartCoroutine(waitToSquak());
-        }
-
         // Inside FixedUpdate, Time.deltaTime is the fixed step, so the speed is in units per
         // second.
         rb.MovePosition(rb.position + velocity * Time.deltaTime);
@@ -90,7 +103,7 @@ public class EmptyMovement : MonoBehaviour {
     IEnumerator noMoreObject()
     {
         // Unparents every child of the player. hasObject stays true for 0.2 s, so the same Space
-        // press cannot grab again through OnTriggerStay2D.
+        // press cannot grab again.
         transform.DetachChildren();
 
         yield return new WaitForSeconds(0.2f);
@@ -114,21 +127,12 @@ public class EmptyMovement : MonoBehaviour {
     {
         if (other.gameObject.tag == "Interactable" || other.gameObject.tag == "AiLover")
         {
-            if (Input.GetKeyDown(KeyCode.Space) == true && hasObject == false)
-            {
-                // Only sets the flags. Nothing in this class parents the object.
-                hasObject = true;
-                StartCoroutine(WaitToDrop());
-            }
+            isNearItem = true;
         }
 
         if (other.gameObject.name == "PuzzleObject")
         {
-            if (Input.GetKeyDown(KeyCode.Space) == true && hasObject == false)
-            {
-                hasObject = true;
-                StartCoroutine(WaitToDrop());
-            }
+            isNearItem = true;
         }
     }
     

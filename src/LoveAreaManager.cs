@@ -14,6 +14,7 @@ public class LoveAreaManager : MonoBehaviour {
     private int amount;
     private int firstID;
     private int secondID;
+    private bool hasMatched;
 
     public GameObject heart;
     public GameObject heartParticles;
@@ -39,6 +40,13 @@ public class LoveAreaManager : MonoBehaviour {
 
     IEnumerator makeHeart()
     {
+        // An area makes one pair, so an entry that comes again, or alongside, is not counted twice.
+        if (hasMatched == true)
+        {
+            yield break;
+        }
+        hasMatched = true;
+
         AudioManager.isMatching = true;
         PostProcessingController.startLoveSequence = true;
 
@@ -56,6 +64,7 @@ public class LoveAreaManager : MonoBehaviour {
         AudioManager.isMatching = false;
 
         heart.SetActive(false);
+        heartParticles.SetActive(false);
         source.Stop();
     }
     
@@ -79,9 +88,11 @@ public class LoveAreaManager : MonoBehaviour {
             //if its an object
             if (!isCreature)
             {
-                // This counts every Interactable that enters, matchable or not, so a non-matchable
-                // one still takes slot 1 or 2.
-                amount += 1;
+                // Only a matchable item takes slot 1 or 2; another would leave its slot's ID unset.
+                if (other.gameObject.GetComponent<Interactables>().IsMatchable)
+                {
+                    amount += 1;
+                }
 
                 if (amount == 1 && other.gameObject.GetComponent<Interactables>().IsMatchable)
                 {

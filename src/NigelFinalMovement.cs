@@ -144,8 +144,7 @@ public class NigelFinalMovement : MonoBehaviour
             gravity = 0f;
             if (isOnGround == true)
             {
-                // Flapping is the only way isOnGround is cleared; nothing here clears it on
-                // leaving the ground otherwise.
+                // Flapping off the ground; walking off its end clears it in OnCollisionExit2D.
                 isOnGround = false;
             }
         }
@@ -298,6 +297,14 @@ public class NigelFinalMovement : MonoBehaviour
         {
             isOnGround = true;
             myRotation.z = originalRotation;
+        }
+    }
+
+    private void OnCollisionExit2D(Collision2D other)
+    {
+        if (other.gameObject.tag == "Ground")
+        {
+            isOnGround = false;
         }
     }
 }

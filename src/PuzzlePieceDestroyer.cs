@@ -11,6 +11,7 @@ public class PuzzlePieceDestroyer : MonoBehaviour
     private AudioSource source;
     [Tooltip("This is the tag string, this object will be destoryed after touching the object with this string")]
     public string DestroyerTag;
+    private bool isNigelNear;
 
     // Start is called before the first frame update
     void Start()
@@ -20,6 +21,15 @@ public class PuzzlePieceDestroyer : MonoBehaviour
         if (source == null)
         {
             source = null;
+        }
+    }
+
+    // Space lasts one rendered frame, which may have no physics step, so it is read here.
+    void Update()
+    {
+        if (isNigelNear == true && Input.GetKeyDown(KeyCode.Space))
+        {
+            source.Play();
         }
     }
 
@@ -41,9 +51,17 @@ public class PuzzlePieceDestroyer : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D other)
     {
-        if (other.gameObject.name == "Nigel" && Input.GetKeyDown(KeyCode.Space))
+        if (other.gameObject.name == "Nigel")
         {
-            source.Play();
+            isNigelNear = true;
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.gameObject.name == "Nigel")
+        {
+            isNigelNear = false;
         }
     }
 }

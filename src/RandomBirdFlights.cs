@@ -49,7 +49,7 @@ public class RandomBirdFlights : MonoBehaviour {
         if(flightPatternID == 2)
         {
             // Pattern 2 leaves verticalInput at its previous value, which is 0 from the start.
-            horizontalInput = Mathf.PerlinNoise(Time.deltaTime,Time.deltaTime);
+            horizontalInput = Mathf.PerlinNoise(Time.time,Time.time);
         }
 
         if (isBird)

@@ -29,6 +29,8 @@ public class UINigelManager : MonoBehaviour
 
     public void PlayerPressedPlay()
     {
+        // A press before the intro ends stops it from bringing the bird back to rest.
+        StopAllCoroutines();
         isResting = false;
         anim.SetInteger("AnimState", 2);
     }

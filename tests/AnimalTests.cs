@@ -78,7 +78,7 @@ public class AnimalTests
         Assert.Equal(0, kiwi.matchID);
 
         World.Hold(-1, 0, 0.5f);
-        World.Press(KeyCode.E);
+        World.PressBetweenSteps(KeyCode.E);
         Assert.Equal(2, kiwi.matchID);
         World.Hold(1, 0, 2f);
         Engine.Run(2f);

@@ -36,6 +36,10 @@ public class IslandTests
         Engine.Run(0.3f);
         World.Press(KeyCode.E);
         Assert.Equal(2, call.playCount);
+
+        Engine.Run(0.6f);
+        World.PressBetweenSteps(KeyCode.E);
+        Assert.Equal(3, call.playCount);
     }
 
     [Fact]
@@ -49,7 +53,7 @@ public class IslandTests
 
         World.Hold(1, 0, 0.2f);
         Assert.True(prompt.activeSelf);
-        World.Press(KeyCode.Space);
+        World.PressBetweenSteps(KeyCode.Space);
         Engine.Run(0.3f);
         Assert.Same(nigel.transform, key.transform.parent);
         Assert.True(key.isBeingHeld);
@@ -57,7 +61,7 @@ public class IslandTests
 
         World.Hold(1, 0, 1f);
         Assert.Equal(9f, key.transform.position.x, 3);
-        World.Press(KeyCode.Space);
+        World.PressBetweenSteps(KeyCode.Space);
         Engine.Run(0.3f);
         World.Hold(1, 0, 1f);
         Assert.Null(key.transform.parent);

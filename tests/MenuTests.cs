@@ -109,6 +109,10 @@ public class MenuTests
         Engine.Run(1f);
         Assert.Equal(landed, place.position.y);
         Assert.True(landed < -8f);
+
+        // Walking off the end of the ground, he falls again.
+        World.Hold(1, 0, 7f);
+        Assert.True(place.position.y < landed - 0.5f);
     }
 
     [Fact]
@@ -238,6 +242,8 @@ public class MenuTests
 
         float drift = birds[2].transform.position.x - 10;
         Assert.True(drift > 0f && drift < 1f);
+        Engine.Run(0.5f);
+        Assert.NotEqual(drift, birds[2].transform.position.x - 10, 2);
         Assert.Equal(20f, birds[2].transform.position.y);
     }
 }

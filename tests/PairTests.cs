@@ -47,6 +47,13 @@ public class PairTests
         Assert.False(area.heart.activeSelf);
         Assert.False(music.mute);
         Assert.Equal(Color.black, post.postProfile.vignette.settings.color);
+
+        // The same item coming in again is not a second pair.
+        bucket.transform.position = new Vector3(5, 0, 0);
+        Engine.Frame();
+        bucket.transform.position = new Vector3(0.5f, 0, 0);
+        Engine.Run(9.1f);
+        Assert.Equal(1, GameControl.matchAmount);
     }
 
     [Fact]

@@ -103,6 +103,14 @@ static class World
         Engine.Frame();
     }
 
+    /// <summary>Presses the key on a frame half a step long, which has no physics step, then ends the step.</summary>
+    public static void PressBetweenSteps(KeyCode key)
+    {
+        Input.PressKey(key);
+        Engine.Frame(Engine.Step / 2);
+        Engine.Frame(Engine.Step / 2);
+    }
+
     public static void Hold(float horizontal, float vertical, float seconds)
     {
         Input.horizontal = horizontal;

@@ -116,8 +116,9 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The frame loop: Awake, OnLevelWasLoaded after a load, Start, FixedUpdate, the 2D overlaps,
-    /// Update, the coroutines that are due, then the frame's destroys and scene load.
+    /// The frame loop: Awake, OnLevelWasLoaded after a load, Start, the physics steps that are due
+    /// (FixedUpdate, the 2D overlaps), Update, the coroutines that are due, then the frame's
+    /// destroys and scene load.
     /// </summary>
     public static class Engine
     {
@@ -129,6 +130,7 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static bool levelLoaded;
         private static int frame;
+        private static double physicsDue;
 
         internal class Routine
         {
@@ -144,12 +146,16 @@ namespace UnityEngine
             for (int i = (int)Math.Round(seconds / Step); i > 0 && !Application.quitRequested; i--) Frame();
         }
 
-        public static void Frame()
+        public static void Frame() => Frame(Step);
+
+        /// <summary>A frame of the given length; a frame shorter than Step may have no physics step.</summary>
+        public static void Frame(float length)
         {
             SceneManager.LoadPending();
             frame++;
-            Time.deltaTime = Step * Time.timeScale;
+            Time.deltaTime = length * Time.timeScale;
             Time.now += Time.deltaTime;
+            physicsDue += Time.deltaTime;
 
             var behaviours = Behaviours();
             foreach (var b in behaviours.Where(b => !b.awoken))
@@ -168,11 +174,13 @@ namespace UnityEngine
                 Send(b, "Start");
             }
 
-            // Physics does not step while time is stopped.
-            if (Time.timeScale > 0)
+            // Physics steps by Step for each whole Step of scaled time; none while time is stopped.
+            for (float scaled = Time.deltaTime; physicsDue > Step - 1e-6; physicsDue -= Step)
             {
+                Time.deltaTime = Step;
                 foreach (var b in Behaviours().Where(b => b.started)) Send(b, "FixedUpdate");
                 Overlaps();
+                Time.deltaTime = scaled;
             }
             foreach (var b in Behaviours().Where(b => b.started)) Send(b, "Update");
             RunRoutines();
@@ -187,7 +195,7 @@ namespace UnityEngine
         public static void Reset()
         {
             Clear();
-            Time.now = 0;
+            Time.now = physicsDue = 0;
             Time.timeScale = 1f;
             Input.down.Clear();
             Input.horizontal = Input.vertical = 0;
@@ -275,7 +283,8 @@ namespace UnityEngine
             }
             foreach (var (a, b) in touching.Where(p => !now.Contains(p)).ToList())
             {
-                if (a.isTrigger || b.isTrigger) SendToBoth("OnTriggerExit2D", a, b, false);
+                bool trigger = a.isTrigger || b.isTrigger;
+                SendToBoth(trigger ? "OnTriggerExit2D" : "OnCollisionExit2D", a, b, !trigger);
             }
             touching = now;
         }
