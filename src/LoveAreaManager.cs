@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// A trigger zone that pairs things by ID. A creature area matches one Interactable whose matchID
-/// equals PairID. An object area counts Interactables entering and compares the first two IDs.
+/// equals PairID. An object area counts matchable Interactables entering and compares the first
+/// two IDs.
 /// </summary>
 public class LoveAreaManager : MonoBehaviour {
 
