@@ -17,11 +17,6 @@ public class PuzzlePieceDestroyer : MonoBehaviour
     void Start()
     {
         source = GetComponent<AudioSource>();
-        // The item needs an AudioSource; the Space-key sound would fail without one.
-        if (source == null)
-        {
-            source = null;
-        }
     }
 
     // Space lasts one rendered frame, which may have no physics step, so it is read here.
