@@ -82,19 +82,19 @@ public class GameControl : MonoBehaviour {
             {
                 DayTimer = 0;
 
-                myCamera.GetComponent<Camera>().backgroundColor = Color.Lerp(currentCameraColor, morningSkyColor, t);
+                myCamera.backgroundColor = Color.Lerp(currentCameraColor, morningSkyColor, t);
             }
 
             // Both bounds are exclusive, so a frame at exactly 25 or 38 falls in neither band.
             if (DayTimer > 25f && DayTimer < 38f)
             {
-                myCamera.GetComponent<Camera>().backgroundColor = Color.Lerp(currentCameraColor, afternoonSkyColor, t);
+                myCamera.backgroundColor = Color.Lerp(currentCameraColor, afternoonSkyColor, t);
                 currentCameraColor = afternoonSkyColor;
             }
 
             if (DayTimer > 38f && DayTimer < 50f)
             {
-                myCamera.GetComponent<Camera>().backgroundColor = Color.Lerp(currentCameraColor, nightSkyColor, 1);
+                myCamera.backgroundColor = Color.Lerp(currentCameraColor, nightSkyColor, 1);
                 currentCameraColor = nightSkyColor;
             }
 
